@@ -76,7 +76,7 @@ public class Gui: MonoBehaviour {
 				});
 			},10);
 		}
-		// Level 0 loads whether or not the intro was shown.
+		// The current level loads whether or not the intro was shown.
 		Game.instance.loadLevel(0);
 	}
 	
@@ -136,7 +136,7 @@ public class Gui: MonoBehaviour {
 
 		endObj.transform.DOLocalMoveX(1400,time).SetEase(Ease.InQuart);
 		if (isRedo) {
-			// Passing false slides the panel out without reloading level 0.
+			// Passing false slides the panel out without reloading the current level.
 			Game.instance.loadLevel (0);
 		}
 		InputManager.lockScreen (time);

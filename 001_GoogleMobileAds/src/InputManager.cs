@@ -288,7 +288,7 @@ public class InputManager : MonoBehaviour {
 			break;
 		case "tips":
 			//如果广告加载完成
-			if(obj.GetComponent<Image>().color.r==1){
+			if(obj.GetComponent<Image>().color.a==1){
 				Game.instance.showVideoAd();
 			}
 
