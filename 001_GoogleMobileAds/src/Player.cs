@@ -4,7 +4,6 @@ public class Player: MonoBehaviour{
 	public bool isJumping;
 	public bool canJump = true;
 	public float dis_l1;
-	public float jumpSpeed = 5;
 
 	/// <summary>
 	/// A direct child of the current level.
@@ -24,7 +23,7 @@ public class Player: MonoBehaviour{
 		if (!canJump || isJumping) return;
 		isJumping = true;
 		Rigidbody2D body = GetComponent<Rigidbody2D>();
-		body.velocity = new Vector2(body.velocity.x, jumpSpeed);
+		body.velocity = new Vector2(body.velocity.x, 5);
 		Game.instance.playerAni("jump");
 	}
 
