@@ -56,6 +56,7 @@ public class GameTests {
 	public void IntroPlaysOncePerInstallAndNeverInTestMode() {
 		run("call Gui showStart", "step 460");
 		Assert.StartsWith("“蠢蠢人生大冒险”", find("info/text").GetComponent<Text>().text);
+		Assert.EndsWith("不是冒险的冒险。。。", find("info/text").GetComponent<Text>().text);
 		Assert.Equal(1, find("title").transform.localScale.y, 2);
 		run("step 100");
 		Assert.Throws<Exception>(() => find("info"));

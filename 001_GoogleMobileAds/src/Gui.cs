@@ -52,7 +52,7 @@ public class Gui: MonoBehaviour {
 		Debug.Log ("startStr len="+len);
 		// Reveals two characters per 0.2 s tick, so a 60-character text takes 30 ticks, about 6 s.
 		for (int i=0;i<len;i=i+2) {
-			start_text.text=str.Substring(0,i);
+			start_text.text=str.Substring(0,Mathf.Min(i+2,len));
 			Sound.instance.soundAt(24,0.5f,0,true);
 			yield return new WaitForSeconds(0.2f);
 		}
