@@ -20,7 +20,7 @@ public class InputManager : MonoBehaviour {
     void Start() {
 
         instance = this;
-        inPut_obj = gameObject;
+        input_obj = gameObject;
         screen_width = Screen.width;
         screen_height = Screen.height;
 
@@ -30,7 +30,7 @@ public class InputManager : MonoBehaviour {
         print("screen_w=" + screen_width + ",screen_h=" + screen_height);
         // Width over height, e.g. 1136/640 = 1.775 takes the first branch, 1024/768 = 1.33 the
         // second, and 960/640 = 1.5 the last.
-        float screen_per = (float)screen_width / (float)screen_height;
+        float screen_per = (float)screen_width / screen_height;
         if (screen_per > 1.7f) {
             isIphone5 = true;
             print("is iphone5:");
@@ -54,7 +54,7 @@ public class InputManager : MonoBehaviour {
         }
     }
 
-    private static LayerMask raycase_layer = -1;
+    private static LayerMask raycast_layer = -1;
     public static void setLayerMask(string name) {
     }
 
@@ -67,7 +67,7 @@ public class InputManager : MonoBehaviour {
     RaycastHit hit;
     Transform clickObj;
 
-    int touch_a = 0;
+    int touch_count = 0;
 
     void FixedUpdate() {
 
@@ -115,17 +115,17 @@ public class InputManager : MonoBehaviour {
             }
         }
     }
-    static GameObject inPut_obj;
+    static GameObject input_obj;
     
     void getTouch() {
-        int aa = Input.touchCount;
+        int count = Input.touchCount;
 
-        // Only single-finger input counts; touch_a records that the current touch was already
+        // Only single-finger input counts; touch_count records that the current touch was already
         // handled, so a held finger clicks once.
-        if (aa == 1) {
-            Touch touch = Input.touches[aa - 1];
-            if (aa != touch_a) {//开始
-                touch_a = aa;
+        if (count == 1) {
+            Touch touch = Input.touches[count - 1];
+            if (count != touch_count) {//开始
+                touch_count = count;
                 start_pt = touch.position; 
                 ray = Camera.main.ScreenPointToRay(start_pt);
                 // 3D raycast against the "touch" layer, so buttons need 3D colliders on that
@@ -138,8 +138,8 @@ public class InputManager : MonoBehaviour {
 
         } else {
             // Any change away from one finger ends the touch and re-arms the next click.
-            if (touch_a >= 1) {
-                touch_a = 0;
+            if (touch_count >= 1) {
+                touch_count = 0;
                 moved = false;
                 deltaPt_pre = 0;
 
@@ -170,7 +170,7 @@ public class InputManager : MonoBehaviour {
         switch (obj.name) {
         case "tipBc":
             obj.transform.DOLocalMoveY(1000, 1).OnComplete(delegate {
-                    Destroy(obj.gameObject);
+                    Destroy(obj);
             });
             lockScreen(1);
             break;
@@ -195,11 +195,8 @@ public class InputManager : MonoBehaviour {
             Player player = Game.instance.player;
             Transform said4 = player.getLevelObj("lau4").transform;
             Game.instance.showSaid(said4,false);
-            float said4_time = Game.instance.getSaidTime(said4,5);
             float car_time = 6f;
             GameObject car = player.getLevelObj("car");
-            float t = 2f;
-            GameObject m0 = player.getLevelObj("m0_bt");
             Game.delay_do(delegate {
 
 
@@ -251,7 +248,7 @@ public class InputManager : MonoBehaviour {
                     }, 3);
                 }, Game.instance.getSaidTime(said5, -1));
 			
-            }, said4_time);
+            }, Game.instance.getSaidTime(said4,5));
             break;
 		case "share":
 			// The share type passed below is 0 when isChina is true and 1 otherwise.
@@ -293,7 +290,7 @@ public class InputManager : MonoBehaviour {
 			}
 
 			// The hint is hidden after a tap whether or not an ad was shown.
-			obj.gameObject.SetActive(false);
+			obj.SetActive(false);
 			break;
 
         }

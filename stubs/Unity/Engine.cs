@@ -109,7 +109,6 @@ namespace UnityEngine {
 		internal bool destroyed;
 		internal List<Component> components = new List<Component>();
 		public bool activeSelf { get; internal set; } = true;
-		public GameObject gameObject { get { return this; } }
 
 		public GameObject(string name) {
 			this.name = name;
