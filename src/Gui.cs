@@ -39,9 +39,9 @@ public class Gui: MonoBehaviour {
 		if (PlayerPrefs.GetInt ("help1") == 1) {
 			return;
 		}
-		Transform aa = getUiComponent ("help").transform.FindChild ("info1");
-		aa.gameObject.SetActive (true);
-		aa.DOLocalMoveX (0, 2).SetEase (Ease.InQuad);
+		Transform info1 = getUiComponent ("help").transform.FindChild ("info1");
+		info1.gameObject.SetActive (true);
+		info1.DOLocalMoveX (0, 2).SetEase (Ease.InQuad);
 	}
 	//使游戏开始时的文字出现
 	IEnumerator startStr() {
@@ -102,8 +102,7 @@ public class Gui: MonoBehaviour {
 		}
 
 		//游戏结束时如果广告加载完成，使图片颜色变为彩色
-		Transform tips_t = endObj.transform.FindChild ("tips");
-		GameObject tips_obj = tips_t.gameObject;
+		GameObject tips_obj = endObj.transform.FindChild ("tips").gameObject;
 		tips_obj.SetActive (true);
 		if (Advertisement.IsReady ()) {
 			//变彩色
@@ -124,10 +123,10 @@ public class Gui: MonoBehaviour {
 		
 		Transform gamecenter_obj=endObj.transform.FindChild("gameCenter");
 		Transform rate_obj=endObj.transform.FindChild("rate");
-		Transform shar_obj=endObj.transform.FindChild("share");
+		Transform share_obj=endObj.transform.FindChild("share");
 		rate_obj.localPosition = new Vector2 (0, 0);
 		gamecenter_obj.gameObject.SetActive(false);
-		shar_obj.gameObject.SetActive(false);
+		share_obj.gameObject.SetActive(false);
 		
 	}
 
@@ -149,8 +148,8 @@ public class Gui: MonoBehaviour {
 	public void showShare () {
 		shareShow = true;
 
-		GameObject itemObje = GameObject.FindGameObjectWithTag("shareItems");
-		iTween.MoveBy(itemObje, iTween.Hash("y", 1.1f, "time", 0.5f, "easeType", "linear", "delay", 0f));
+		GameObject itemObj = GameObject.FindGameObjectWithTag("shareItems");
+		iTween.MoveBy(itemObj, iTween.Hash("y", 1.1f, "time", 0.5f, "easeType", "linear", "delay", 0f));
 	}
 
 
@@ -161,8 +160,8 @@ public class Gui: MonoBehaviour {
 			return;
 		}
 		shareShow=false;
-		GameObject itemObje = GameObject.FindGameObjectWithTag("shareItems");
-		iTween.MoveBy(itemObje,iTween.Hash("y", -1.1f,  "time", 0.5f, "easeType", "linear", "delay", 0f));
+		GameObject itemObj = GameObject.FindGameObjectWithTag("shareItems");
+		iTween.MoveBy(itemObj,iTween.Hash("y", -1.1f,  "time", 0.5f, "easeType", "linear", "delay", 0f));
 	}
 
 	public void showGameCenter(){
@@ -197,9 +196,8 @@ public class Gui: MonoBehaviour {
 
 	
     public void buttonDown(Transform button) {
-		Vector3 a = button.transform.localScale;
 		// Scale compounds on every call: 1, then 0.8, then 0.64.
-		button.transform.localScale = a *0.8f;
+		button.localScale *= 0.8f;
 		
     }
 	
