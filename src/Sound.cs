@@ -30,9 +30,9 @@ public class Sound: MonoBehaviour{
 	{//background stop
 		auSources[3].Stop();
 	}
-	public void sound_bc(int index,float t=0,bool b=true){
+	public void sound_bc(int index,float t=0,bool loop=true){
 		// Source 3 is the background channel; looping is set before the clip starts.
-		auSources[3].loop=b;
+		auSources[3].loop=loop;
 		// t of 0 plays now; otherwise playback starts after t seconds.
 		if(t==0)
 			soundAt(index,0.5f,3,false);
