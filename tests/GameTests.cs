@@ -1,4 +1,4 @@
-// One test a job (../shared/DESIGN.md "Jobs"), through the scene that the example builds, then the rules they rest on.
+// One test a job, through the scene that the example builds, then the rules they rest on.
 using System;
 using System.Diagnostics;
 using System.IO;
